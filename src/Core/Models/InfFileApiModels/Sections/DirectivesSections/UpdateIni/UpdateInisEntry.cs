@@ -1,0 +1,50 @@
+using Installer.Core.Models.InfFileApiModels.Directives;
+using Installer.SharedLogic.GeneralHelpers;
+using System;
+using System.Linq;
+
+namespace Installer.Core.Models.InfFileApiModels.Sections.DirectivesSections.UpdateIni;
+
+public class UpdateInisEntry
+{
+	private readonly DirectiveBase _directiveBase;
+
+	private string? _iniFileName;
+	private string? _iniSectionName;
+	private string? _oldIniEntryName;
+	private string? _newIniEntryName;
+	private int? _flags;
+
+	public UpdateInisEntry(DirectiveBase directiveBase)
+	{
+		_directiveBase = directiveBase;
+	}
+
+	public string IniFileName => _iniFileName ??= _directiveBase.Values?.ElementAtOrDefault(0) ?? string.Empty;
+
+	public string IniSectionName => _iniSectionName ??= _directiveBase.Values?.ElementAtOrDefault(1) ?? string.Empty;
+
+	public string OldIniEntryName => _oldIniEntryName ??= _directiveBase.Values?.ElementAtOrDefault(2) ?? string.Empty;
+
+	public string NewIniEntryName => _newIniEntryName ??= _directiveBase.Values?.ElementAtOrDefault(3) ?? string.Empty;
+
+	public int? Flags
+	{
+		get
+		{
+			if (_flags == null)
+			{
+				string? valueStr = _directiveBase.Values?.ElementAtOrDefault(4);
+
+				if (string.IsNullOrEmpty(valueStr) || !GeneralHelpers.TryParseIntNoOutput(valueStr))
+				{
+					return null;
+				}
+
+				_flags = Convert.ToInt32(valueStr, Globals.Constants.PrefixedNumberBase);
+			}
+
+			return _flags;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Installer.Core.Models.Enums;
+
+public enum DeviceCorruptionType
+{
+    RegistryKeyCorruption,
+    FilesCorruption,
+    RebootRequired,
+    NoCorruption
+}

@@ -1,0 +1,10 @@
+namespace Installer.Core.Models.Enums;
+
+public enum DeviceOperationType
+{
+    StartOver,
+    Update,
+    Repair,
+    Uninstallation,
+    ComponentsOnly
+}

@@ -1,0 +1,14 @@
+namespace Installer.Core.Models.Enums;
+
+public enum DeviceSetupClassType
+{
+    Unknown,
+    General,
+    Display,
+    Media,
+    Extension,
+    System,
+    SoftwareComponent,
+    USBDevice,
+    CTADriverDevices
+}

@@ -1,0 +1,11 @@
+namespace Installer.Core.Models.Enums;
+
+public enum GfxDchInfFilePurpose
+{
+    Integrated,
+    Discrete,
+    Unified,
+    OneCore,
+    Legacy,
+    Unknown
+}

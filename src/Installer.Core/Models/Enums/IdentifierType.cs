@@ -1,0 +1,8 @@
+namespace Installer.Core.Models.Enums;
+
+public enum IdentifierType
+{
+    PNP,
+    PCI,
+    Unknown
+}

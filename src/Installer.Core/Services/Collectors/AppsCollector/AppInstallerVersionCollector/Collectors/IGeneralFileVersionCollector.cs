@@ -1,0 +1,13 @@
+using Installer.Core.Services.Collectors.AppsCollector.AppInstallerVersionCollector.Collectors;
+
+namespace Installer.Core.Services.Collectors.AppsCollector.AppInstallerVersionCollector.Collectors;
+
+public interface IGeneralFileVersionCollector
+{
+    /// <summary>
+    /// Collects the version of a file.
+    /// </summary>
+    /// <param name="filePath">Path of the file.</param>
+    /// <returns><see cref="Version"/> of the file.</returns>
+    public Version Collect(string filePath);
+}

@@ -1,0 +1,10 @@
+using Installer.WindowsAPI.APIs.DeviceManagerApi;
+
+using PInvoke;
+
+namespace Installer.Core.Services.Readers.DevicesReader.DeviceLoader.Loaders.BaseDeviceLoaders;
+
+public interface IDisplayNameLoader
+{
+    string GetProperty(DeviceInfoSet deviceInfoSet, SetupApi.SP_DEVINFO_DATA deviceInfo);
+}
