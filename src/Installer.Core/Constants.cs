@@ -18,6 +18,8 @@ public static class Constants
     public const string ShaderCacheBinariesKeyName = "PrebuiltShaderBinaryDirPath";
     public static string NTBasedSystem => "NT";
     public static string InfFileExtension => ".inf";
+    public static string FilePatternForInfFileSearch => "*.inf";
+    public static string DefaultDumpFileNameTemplate => "{0}_{1}.dmp";
     public static string MsiExtension => ".msi";
     public static string UninstallAppRegKey => @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall";
     public static string Win64UninstallAppRegKey => @"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Uninstall";

@@ -1,3 +1,4 @@
+using Installer.Core.Models.InfFileApiModels.Sections;
 using Installer.Core.Models.InfFileApiModels.Sections.DDInstall;
 using Installer.Core.Services.Readers.InfFilesReader.InfFileHelpers;
 using Installer.Logging;

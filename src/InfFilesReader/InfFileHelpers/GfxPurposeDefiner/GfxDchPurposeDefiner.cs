@@ -27,10 +27,10 @@ public class GfxDchPurposeDefiner : IGfxDchPurposeDefiner
 				throw new ArgumentException($"The provided INF file is invalid. The \"{nameof(infFile.InfFileInfoSet)}\" is NULL.");
 			}
 
-			if (InfFileSectionReader.IsSectionExist(infFile.InfFileInfoSet.InfHandle, Constants.PackageInfoSectionName) == true)
+			if (InfFileSectionReader.IsSectionExist(infFile.InfFileInfoSet.InfHandle, Globals.Constants.PackageInfoSectionName) == true)
 			{
 				var directives = InfFileSectionReader
-					.GetInfSectionData(infFile.InfFileInfoSet, Constants.PackageInfoSectionName)
+					.GetInfSectionData(infFile.InfFileInfoSet, Globals.Constants.PackageInfoSectionName)
 					.Directives;
 
 				var typeDirective = directives.SingleOrDefault(k => k.Key.Equals(InfTypeDirectiveName, StringComparison.OrdinalIgnoreCase));

@@ -41,7 +41,7 @@ public static class RegistryKeysParser
                     if (value.Count == 1)
                     {
                         return value.ElementAtOrDefault(0)!.StartsWith("0x", StringComparison.OrdinalIgnoreCase)
-                            ? Convert.ToInt32(value.ElementAt(0), Constants.PrefixedNumberBase)
+                            ? Convert.ToInt32(value.ElementAt(0), Globals.Constants.PrefixedNumberBase)
                             : int.Parse(value.ElementAtOrDefault(0)!, CultureInfo.InvariantCulture);
                     }
                     break;

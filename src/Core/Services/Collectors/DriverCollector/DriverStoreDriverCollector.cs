@@ -1,9 +1,7 @@
 using System.Linq;
 using System.Text;
-using Installer.Core.Services.Helpers;
 using Installer.Core.Services.Readers.InfFilesReader;
 using Installer.Core.Services.Readers.InfFilesReader.InfFileModels;
-using Installer.Core.Utilities;
 using Installer.Logging;
 using Installer.SharedLogic.Locators.DriverStoreLocator;
 using Installer.SharedLogic.Locators.FileLocator;

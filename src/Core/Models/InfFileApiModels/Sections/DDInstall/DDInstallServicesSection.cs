@@ -23,7 +23,7 @@ public class DDInstallServicesSection(InfFileInfoSet infFileInfo, string section
             : _addServiceDirectives;
     }
 
-    public ICollection<AddServiceDirective> DelServices
+    public ICollection<DelServiceDirective> DelServices
     {
         get
         {
@@ -36,7 +36,7 @@ public class DDInstallServicesSection(InfFileInfoSet infFileInfo, string section
                     .ToList() ?? [];
             }
 
-            return _addServiceDirectives;
+            return _delServiceDirectives;
         }
     }
 

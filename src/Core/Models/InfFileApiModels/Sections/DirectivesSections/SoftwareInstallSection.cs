@@ -11,7 +11,7 @@ public class SoftwareInstallSection
 	private int? _softwareType;
 	private string? _softwareBinary;
 	private ICollection<string>? _softwareArguments;
-	private Version? _softwareVersion;
+	private System.Version? _softwareVersion;
 	private string? _softwareID;
 
 	public SoftwareInstallSection(SectionBase sectionBase)
@@ -54,7 +54,7 @@ public class SoftwareInstallSection
 		}
 	}
 
-	public Version? SoftwareVersion => _softwareVersion ??= Version.TryParse(_sectionBase.Directives.FirstOrDefault(d => d.Key.Equals(Globals.Constants.SoftwareVersionKey))?.ValuesInString, out var sv) ? sv : null;
+	public System.Version? SoftwareVersion => _softwareVersion ??= System.Version.TryParse(_sectionBase.Directives.FirstOrDefault(d => d.Key.Equals(Globals.Constants.SoftwareVersionKey))?.ValuesInString, out var sv) ? sv : null;
 
 	public string? SoftwareID => _softwareID ??= _sectionBase.Directives.FirstOrDefault(d => d.Key.Equals(Globals.Constants.SoftwareID))?.ValuesInString;
 }
