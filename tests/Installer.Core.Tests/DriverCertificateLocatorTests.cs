@@ -10,7 +10,7 @@ public class DriverCertificateLocatorTests
         string directory = Directory.CreateTempSubdirectory().FullName;
         string infPath = Path.Combine(directory, "iigd_dch.inf");
         File.Copy(Path.Combine(TestData.InstallerDirectory, "Graphics", "iigd_dch.inf"), infPath);
-        var inf = await TestData.InfFileFactory().CreateInfFileAsync(infPath);
+        var inf = await TestData.Services().InfFileFactory.CreateInfFileAsync(infPath);
         var locator = new DriverCertificateLocator();
 
         Assert.Null(locator.GetDriverCertificateLocation(inf));
@@ -21,7 +21,7 @@ public class DriverCertificateLocatorTests
     [Fact]
     public async Task AnInfWithoutCatalogFileHasNoCatalog()
     {
-        var inf = await TestData.InfFileFactory().CreateInfFileAsync(TestData.PathOf("contoso.inf"));
+        var inf = await TestData.Services().InfFileFactory.CreateInfFileAsync(TestData.PathOf("contoso.inf"));
 
         Assert.Null(new DriverCertificateLocator().GetDriverCertificateLocation(inf));
     }

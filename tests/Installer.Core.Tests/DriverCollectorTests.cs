@@ -10,7 +10,7 @@ public class DriverCollectorTests
     [Fact]
     public async Task FindsTheIntelInfFilesOfTheDriverStore()
     {
-        var collector = new DriverStoreDriverCollector(new DriverStoreLocator(), new FileLocator(), TestData.InfFileFactory());
+        var collector = new DriverStoreDriverCollector(new DriverStoreLocator(), new FileLocator(), TestData.Services().InfFileFactory);
 
         var infFiles = await collector.IntelInfFiles;
 
@@ -22,7 +22,7 @@ public class DriverCollectorTests
     [Fact]
     public async Task FindsTheInfFilesOfTheInstallerFolder()
     {
-        var collector = new InstallerDriverCollector(null!, TestData.InfFileFactory(), new FileLocator(), new InstallerLocator(TestData.InstallerDirectory), null!);
+        var collector = new InstallerDriverCollector(null!, TestData.Services().InfFileFactory, new FileLocator(), new InstallerLocator(TestData.InstallerDirectory), null!);
 
         var infFiles = await collector.InstallerInfFiles;
 

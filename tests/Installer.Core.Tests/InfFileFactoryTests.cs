@@ -16,7 +16,7 @@ public class InfFileFactoryTests
     [Fact]
     public async Task ReadsADisplayInfIntoItsModel()
     {
-        var inf = Assert.IsType<DisplayInfFile>(await TestData.InfFileFactory().CreateInfFileAsync(_displayInfPath));
+        var inf = Assert.IsType<DisplayInfFile>(await TestData.Services().InfFileFactory.CreateInfFileAsync(_displayInfPath));
 
         Assert.Equal((DeviceSetupClassType.Display, new DateOnly(2024, 3, 12), new Version(31, 0, 101, 5333)), (inf.SetupClassType, inf.Date!.Value, inf.Version));
         var manufacturer = Assert.Single(inf.ManufacturerSection.ManufacturerEntries);
@@ -33,7 +33,7 @@ public class InfFileFactoryTests
     [Fact]
     public async Task ReadsAMediaInfAsAnAudioDriverThatCopiesOutsideTheDriverStore()
     {
-        var inf = Assert.IsType<MediaInfFile>(await TestData.InfFileFactory().CreateInfFileAsync(TestData.PathOf("IntcDAud.inf")));
+        var inf = Assert.IsType<MediaInfFile>(await TestData.Services().InfFileFactory.CreateInfFileAsync(TestData.PathOf("IntcDAud.inf")));
 
         Assert.True(inf.IsIntelAudioDriver);
         Assert.Equal(InfFileDesignType.Dc, inf.DesignType);
@@ -44,7 +44,7 @@ public class InfFileFactoryTests
     {
         string[] paths = [_displayInfPath, TestData.PathOf("IntcDAud.inf"), TestData.PathOf("contoso.inf"), TestData.PathOf("missing.inf")];
 
-        var infFiles = await TestData.InfFileFactory().CreateInfFilesFromPathsAsync(paths);
+        var infFiles = await TestData.Services().InfFileFactory.CreateInfFilesFromPathsAsync(paths);
 
         Assert.Equal(["IntcDAud.inf", "iigd_dch.inf"], infFiles.Select(i => Path.GetFileName(i.InfFilePath)).Order(StringComparer.Ordinal));
     }
@@ -52,7 +52,7 @@ public class InfFileFactoryTests
     [Fact]
     public async Task AnotherVendorsInfWithoutDestinationDirsIsNotIntelAndOfUnknownDesign()
     {
-        var inf = Assert.IsType<DisplayInfFile>(await TestData.InfFileFactory().CreateInfFileAsync(TestData.PathOf("contoso.inf")));
+        var inf = Assert.IsType<DisplayInfFile>(await TestData.Services().InfFileFactory.CreateInfFileAsync(TestData.PathOf("contoso.inf")));
 
         Assert.False(inf.IsIntelManufacturer);
         Assert.Equal(InfFileDesignType.Unknown, inf.DesignType);
@@ -61,7 +61,7 @@ public class InfFileFactoryTests
     [Fact]
     public async Task OnlyModelsSectionsForTheMachinesWindowsAreSupported()
     {
-        var factory = TestData.InfFileFactory();
+        var factory = TestData.Services().InfFileFactory;
         var validator = new WindowsOsInfValidator();
 
         var intelSections = validator.GetModelsSectionsSupportingOs(await factory.CreateInfFileAsync(_displayInfPath));

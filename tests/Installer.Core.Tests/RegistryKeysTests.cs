@@ -17,8 +17,8 @@ public class RegistryKeysTests
 
     private static async Task<ICollection<RegistryKeyBundle>> ReadKeysAsync(IDevice device)
     {
-        var inf = await TestData.InfFileFactory().CreateInfFileAsync(Path.Combine(TestData.InstallerDirectory, "Graphics", "iigd_dch.inf"));
-        var reader = new InfFileRegistryKeyReader(TestData.CompatibilityValidationManager());
+        var inf = await TestData.Services().InfFileFactory.CreateInfFileAsync(Path.Combine(TestData.InstallerDirectory, "Graphics", "iigd_dch.inf"));
+        var reader = new InfFileRegistryKeyReader(TestData.Services().CompatibilityValidationManager);
         return reader.ReadAddRegistryKeysForDevice(new DriverDataBundle(device, inf)).ToList();
     }
 

@@ -1,29 +1,10 @@
 using System.Runtime.CompilerServices;
-using Installer.Core.Services.DeviceInfFileMatcher.CompatibilityValidator;
-using Installer.Core.Services.DeviceInfFileMatcher.CompatibilityValidator.Validators;
-using Installer.Core.Services.Readers.Helpers.ManufacturerDefiner;
-using Installer.Core.Services.Readers.InfFilesReader;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileHelpers.GfxPurposeDefiner;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.DisplayInfFileLoader;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.DisplayInfFileLoader.Loaders;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.Helpers.AudioDriverDefiner;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.Helpers.DestinationDirsSectionReader;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.Helpers.GfxDriverDefiner;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.Helpers.InfFileDesignDefiner;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.Helpers.ManufacturerSectionReader;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.Helpers.ModelsSectionsReader;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.Helpers.VersionSectionReader;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.InfFileBaseLoader;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.InfFileBaseLoader.Loaders;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.MediaInfFileLoader;
-using Installer.Core.Services.Readers.InfFilesReader.InfFileLoader.Loaders.MediaInfFileLoader.Loaders;
-using Installer.Stubs;
+using Installer.Core.Example;
 
 namespace Installer.Core.Tests;
 
 /// <summary>
-/// The test data, the sample machine of stubs/SystemRoot (copied beside the tests) and the library composed as the installer composes it.
+/// The test data, and the sample machine of stubs/SystemRoot and installer folder of stubs/SampleInstaller, copied beside the tests.
 /// </summary>
 internal static class TestData
 {
@@ -38,25 +19,6 @@ internal static class TestData
     [ModuleInitializer]
     internal static void UseSampleMachine() => Environment.SetEnvironmentVariable("SystemRoot", SystemRoot);
 
-    internal static InfFileFactory InfFileFactory()
-    {
-        var destinationDirsSectionReader = new DestinationDirsSectionReader();
-        var baseLoader = new InfFileSectionsLoader(
-            new VersionSectionReader(),
-            new ManufacturerSectionReader(),
-            new ModelsSectionsReader(),
-            destinationDirsSectionReader,
-            new InfFileDesignDefiner(destinationDirsSectionReader),
-            new ManufacturerDefiner());
-
-        return new InfFileFactory(new InfFileLoader(
-            new InfFileBaseLoader([baseLoader]),
-            [
-                new DisplayInfFileLoader([new GfxDriverLoader(new GfxDriverDefiner(), new GfxDchPurposeDefiner())]),
-                new MediaInfFileLoader([new AudioDriverLoader(new AudioDriverDefiner())])
-            ]));
-    }
-
-    internal static CompatibilityValidationManager CompatibilityValidationManager()
-        => new(new WindowsOsInfValidator(), new IdentifierInfValidator());
+    /// <summary>The library composed as the example program composes it.</summary>
+    internal static InstallerServices Services(params string[] switches) => new(InstallerDirectory, switches);
 }
