@@ -16,8 +16,13 @@ internal static class TestData
 
     internal static string PathOf(string fileName) => Path.Combine(AppContext.BaseDirectory, "Data", fileName);
 
+    /// <summary>Points the stand-ins at the sample machine, and PATH at the powershell.exe stand-in copied beside the tests.</summary>
     [ModuleInitializer]
-    internal static void UseSampleMachine() => Environment.SetEnvironmentVariable("SystemRoot", SystemRoot);
+    internal static void UseSampleMachine()
+    {
+        Environment.SetEnvironmentVariable("SystemRoot", SystemRoot);
+        Environment.SetEnvironmentVariable("PATH", AppContext.BaseDirectory + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+    }
 
     /// <summary>The library composed as the example program composes it.</summary>
     internal static InstallerServices Services(params string[] switches) => new(InstallerDirectory, switches);
