@@ -38,8 +38,9 @@ public class DbghelpApi : IDbhelpApi
         startInfo.ArgumentList.Add(process.Id.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
         using Process createdump = Process.Start(startInfo)!;
+        Task<string> errors = createdump.StandardError.ReadToEndAsync();
         createdump.StandardOutput.ReadToEnd();
-        createdump.StandardError.ReadToEnd();
+        errors.Wait();
         createdump.WaitForExit();
         return createdump.ExitCode == 0 && File.Exists(dumpFilePath);
     }

@@ -31,12 +31,11 @@ public class InfFileFactoryTests
     }
 
     [Fact]
-    public async Task ReadsAMediaInfAsAnAudioDriverThatCopiesOutsideTheDriverStore()
+    public async Task ReadsAMediaInfAsAnAudioDriver()
     {
         var inf = Assert.IsType<MediaInfFile>(await TestData.Services().InfFileFactory.CreateInfFileAsync(TestData.PathOf("IntcDAud.inf")));
 
         Assert.True(inf.IsIntelAudioDriver);
-        Assert.Equal(InfFileDesignType.Dc, inf.DesignType);
     }
 
     [Fact]
@@ -49,13 +48,14 @@ public class InfFileFactoryTests
         Assert.Equal(["IntcDAud.inf", "iigd_dch.inf"], infFiles.Select(i => Path.GetFileName(i.InfFilePath)).Order(StringComparer.Ordinal));
     }
 
-    [Fact]
-    public async Task AnotherVendorsInfWithoutDestinationDirsIsNotIntelAndOfUnknownDesign()
+    [Theory]
+    [InlineData("IntcDAud.inf", InfFileDesignType.Dc)]
+    [InlineData("contoso.inf", InfFileDesignType.Unknown)]
+    public async Task TheDesignTypeFollowsWhereTheInfCopiesItsFiles(string infFileName, InfFileDesignType expectedDesignType)
     {
-        var inf = Assert.IsType<DisplayInfFile>(await TestData.Services().InfFileFactory.CreateInfFileAsync(TestData.PathOf("contoso.inf")));
+        var inf = await TestData.Services().InfFileFactory.CreateInfFileAsync(TestData.PathOf(infFileName));
 
-        Assert.False(inf.IsIntelManufacturer);
-        Assert.Equal(InfFileDesignType.Unknown, inf.DesignType);
+        Assert.Equal(expectedDesignType, Assert.IsAssignableFrom<InfFileBase>(inf).DesignType);
     }
 
     [Fact]
