@@ -4,7 +4,7 @@ namespace Installer.WindowsAPI;
 internal static class SystemRoot
 {
     internal static string Directory
-        => Environment.GetEnvironmentVariable("SystemRoot") ?? throw new InvalidOperationException("SystemRoot is not set.");
+        => Path.GetFullPath(Environment.GetEnvironmentVariable("SystemRoot") ?? throw new InvalidOperationException("SystemRoot is not set."));
 
     internal static string DriverStoreDirectory => Path.Combine(Directory, "System32", "DriverStore", "FileRepository");
 
