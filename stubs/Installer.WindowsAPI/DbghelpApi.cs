@@ -11,9 +11,7 @@ public enum MINIDUMP_TYPE : uint
     MiniDumpNormal = 0x00000000,
     MiniDumpWithDataSegs = 0x00000001,
     MiniDumpWithFullMemory = 0x00000002,
-    MiniDumpWithHandleData = 0x00000004,
     MiniDumpWithPrivateReadWriteMemory = 0x00000200,
-    MiniDumpWithThreadInfo = 0x00001000,
     MiniDumpFilterTriage = 0x00100000,
 }
 
