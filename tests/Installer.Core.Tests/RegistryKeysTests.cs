@@ -33,6 +33,7 @@ public class RegistryKeysTests
                 ("DriverVersionText", DDInstallSectionType.Main, "32.0.101.6078"),
                 ("UserModeDriverName", DDInstallSectionType.Main, new[] { "igdumdim64.dll", "igd10iumd64.dll" }),
                 ("PlatformName", DDInstallSectionType.Main, "Tiger Lake"),
+                ("FeatureMask", DDInstallSectionType.Main, new byte[] { 0x0f, 0xa0 }),
                 ("LegacyRootDevice", DDInstallSectionType.HW, 1)
             ],
             keys.Select(k => (k.RegistryEntry.ValueEntryName, k.DdInstallSectionType, RegistryKeysParser.ConvertToRegistryKeyObject(k.RegistryEntry))));

@@ -33,7 +33,7 @@ public static class RegistryKeysParser
                 case RegistryValueKind.Binary:
                 {
                     var value = values;
-                    return value.ToArray();
+                    return value.Select(b => Convert.ToByte(b, Globals.Constants.PrefixedNumberBase)).ToArray();
                 }
                 case RegistryValueKind.DWord:
                 {
