@@ -1,4 +1,6 @@
+using Installer.Core.Services.Readers.DevicesReader.DeviceHelpers.DevicePropertyLoader;
 using Installer.Core.Services.Readers.DevicesReader.DeviceModels;
+using Installer.WindowsAPI.APIs.DeviceManagerApi;
 
 namespace Installer.Core.Tests;
 
@@ -31,5 +33,17 @@ public class DevicesTests
         Assert.Equal(("Intel(R) Arc(TM) A770 Graphics", 28, null, null), (arc.DisplayName, arc.DeviceProblemCode, arc.Version, arc.DriverStoreLocationPath));
         Assert.Empty(arc.ExtendedConfigurationIds);
         Assert.All(arc.HardwareIds, id => Assert.Contains("DEV_56A0", id));
+    }
+
+    [Fact]
+    public void OneGetterReadingOneKeyForEachDeviceGivesEachDeviceItsOwnValue()
+    {
+        using var deviceInfoSet = new DeviceInfoSet(false);
+        var getter = new DevicePropertyGetter();
+        var instanceIdKey = DevicePropertiesRepository.DeviceInstanceId;
+
+        var instanceIds = deviceInfoSet.GetDevices().Select(d => getter.TryGetProperty<string>(instanceIdKey, deviceInfoSet, d)).ToList();
+
+        Assert.Equal(3, instanceIds.Distinct().Count());
     }
 }

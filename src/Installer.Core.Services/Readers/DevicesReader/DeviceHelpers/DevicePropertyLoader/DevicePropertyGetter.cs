@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using Installer.WindowsAPI.APIs.DeviceManagerApi;
 using Installer.Core.Services.Readers.DevicesReader.DeviceModels;
@@ -9,8 +10,8 @@ namespace Installer.Core.Services.Readers.DevicesReader.DeviceHelpers.DeviceProp
 {
     public class DevicePropertyGetter : IDevicePropertyGetter
     {
-        private readonly IDictionary<GenericDevicePropertyKey, object> _propertyCache
-            = new Dictionary<GenericDevicePropertyKey, object>();
+        private readonly IDictionary<(GenericDevicePropertyKey, uint), object> _propertyCache
+            = new ConcurrentDictionary<(GenericDevicePropertyKey, uint), object>();
 
         private readonly object _syncObject = new object();
 
@@ -34,23 +35,24 @@ namespace Installer.Core.Services.Readers.DevicesReader.DeviceHelpers.DeviceProp
                 throw new ArgumentNullException(nameof(property));
             }
 
-            if (!_propertyCache.ContainsKey(property))
+            var cacheKey = (property, deviceInfo.DevInst);
+            if (!_propertyCache.ContainsKey(cacheKey))
             {
                 lock (_syncObject)
                 {
-                    if (!_propertyCache.ContainsKey(property))
+                    if (!_propertyCache.ContainsKey(cacheKey))
                     {
                         var deviceProperty = GetProperty(property, deviceInfoSet, deviceInfo);
                         if (!(deviceProperty is null) && !(deviceProperty.Value is null))
                         {
-                            _propertyCache[property] = deviceProperty.Value;
+                            _propertyCache[cacheKey] = deviceProperty.Value;
                         }
                     }
                 }
             }
-            if (_propertyCache.ContainsKey(property))
+            if (_propertyCache.ContainsKey(cacheKey))
             {
-                return (T)_propertyCache[property];
+                return (T)_propertyCache[cacheKey];
             }
             return default(T);
         }
