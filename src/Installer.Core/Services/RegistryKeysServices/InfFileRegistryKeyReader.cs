@@ -27,9 +27,9 @@ public class InfFileRegistryKeyReader(ICompatibilityValidationManager compatibil
 
             _readRegistryKeyBundles.Clear();
 
-            string matchingModelsSectionName = GetMatchingModelsSectionNameForDevice(driverDataBundle);
-            AddMainDdInstallSectionRegistryEntries(GetMainDdInstallSection(driverDataBundle, matchingModelsSectionName));
-            AddHardwareDdInstallSectionRegistryEntries(GetHardwareDdInstallSection(driverDataBundle, matchingModelsSectionName));
+            string matchingInstallSectionName = GetMatchingInstallSectionNameForDevice(driverDataBundle);
+            AddMainDdInstallSectionRegistryEntries(GetMainDdInstallSection(driverDataBundle, matchingInstallSectionName));
+            AddHardwareDdInstallSectionRegistryEntries(GetHardwareDdInstallSection(driverDataBundle, matchingInstallSectionName));
 
             return _readRegistryKeyBundles;
         }
@@ -61,7 +61,7 @@ public class InfFileRegistryKeyReader(ICompatibilityValidationManager compatibil
             : hwDdInstallSection;
     }
 
-    private string GetMatchingModelsSectionNameForDevice(DriverDataBundle driverDataBundle)
+    private string GetMatchingInstallSectionNameForDevice(DriverDataBundle driverDataBundle)
     {
         if (driverDataBundle?.Device == null)
             return string.Empty;

@@ -29,9 +29,9 @@ public class AddSoftwareDirective
         get
         {
             if (_softwareInstallSection is null &&
-                InfFileSectionReader.GetInfSectionData(_infFileInfo, _directiveBase.Values?.ElementAtOrDefault(2)) is { } inftSection)
+                InfFileSectionReader.GetInfSectionData(_infFileInfo, _directiveBase.Values?.ElementAtOrDefault(2)) is { } infSection)
             {
-                _softwareInstallSection = new SoftwareInstallSection(inftSection);
+                _softwareInstallSection = new SoftwareInstallSection(infSection);
             }
 
             return _softwareInstallSection;

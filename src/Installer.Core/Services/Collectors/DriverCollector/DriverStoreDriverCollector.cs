@@ -49,8 +49,8 @@ public class DriverStoreDriverCollector : IDriverStoreDriverCollector
         try
         {
             var driverStoreDirectory = _driverStoreLocator.LocateDriverStoreDirectory();
-            var allObnerexINFsDeviceInfFilePaths = (await Task.Run(() => _fileLocator.GetFiles(driverStoreDirectory.FullName, Constants.FilePatternForInfFileSearch, DriverStoreSearchingFolderDepth)).ConfigureAwait(false)).ToList();
-            var driverStoreAllIntelInfFilesPaths = allObnerexINFsDeviceInfFilePaths.Where(f => IsSupportedInfFile(f) || IsBasicDisplayAdapter(f)).ToList();
+            var driverStoreInfFilePaths = (await Task.Run(() => _fileLocator.GetFiles(driverStoreDirectory.FullName, Constants.FilePatternForInfFileSearch, DriverStoreSearchingFolderDepth)).ConfigureAwait(false)).ToList();
+            var driverStoreAllIntelInfFilesPaths = driverStoreInfFilePaths.Where(f => IsSupportedInfFile(f) || IsBasicDisplayAdapter(f)).ToList();
             var driverStoreAllIntelInfFiles = (await _infFileFactory.CreateInfFilesFromPathsAsync(driverStoreAllIntelInfFilesPaths).ConfigureAwait(false)).Where(i => i.IsIntelManufacturer).ToList();
             Log("Supported INF files in DriverStore:", GetInfFileInfos(driverStoreAllIntelInfFiles));
             return driverStoreAllIntelInfFiles;
@@ -95,9 +95,9 @@ public class DriverStoreDriverCollector : IDriverStoreDriverCollector
         var infFileInfos = new List<(string Path, string ShortName)>();
         foreach (var infFile in infFiles)
         {
-            var publishedName = SetupApi.GetInfDriverStoreLocation(infFile.InfFilePath);
-            var shortName = SetupApi.GetInfPublishedName(publishedName);
-            infFileInfos.Add((publishedName, shortName));
+            var driverStoreLocation = SetupApi.GetInfDriverStoreLocation(infFile.InfFilePath);
+            var publishedName = SetupApi.GetInfPublishedName(driverStoreLocation);
+            infFileInfos.Add((driverStoreLocation, publishedName));
         }
         return infFileInfos;
     }

@@ -87,14 +87,14 @@ public class DriverStoreInfFileSelector : IDriverStoreInfFileSelector
         {
             ThrowExceptionIfDeviceIsNull(device);
 
-            var intelInfFilePaths = await _driverStoreDriverCollector.IntelInfFiles;
+            var intelInfFiles = await _driverStoreDriverCollector.IntelInfFiles;
 
             using var driverInfoSet = new DriverInfoSet(device.ClassGuid);
             var matchingDrivers = driverInfoSet.CollectCompatibleDriversFromDriverStore(device.DeviceInstancePath);
             var matchingInfFilesPaths = matchingDrivers
                 .Select(d => SetupApi.GetInfDriverStoreLocation(d.InfFileName));
 
-            return intelInfFilePaths
+            return intelInfFiles
                 .Where(i => matchingInfFilesPaths
                     .Any(p => p.Equals(i.InfFilePath, StringComparison.OrdinalIgnoreCase))).ToList();
         }

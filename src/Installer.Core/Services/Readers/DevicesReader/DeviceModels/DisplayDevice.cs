@@ -10,17 +10,17 @@ namespace Installer.Core.Services.Readers.DevicesReader.DeviceModels;
 public class DisplayDevice : BaseDevice, IDevice
 {
 	private readonly IGfxWorkstationTypeLoader _gfxWorkstationTypeLoader;
-	private readonly IGfxDeviceTypeLoader _gfxDeviceTypeDefiner;
+	private readonly IGfxDeviceTypeLoader _gfxDeviceTypeLoader;
 
 	private ResettableLazy<bool?> _isWorkStationDevice => new (() => _gfxWorkstationTypeLoader.GetProperty(this), true);
-	private ResettableLazy<GfxDeviceType> _gfxDeviceType => new (() => _gfxDeviceTypeDefiner.GetProperty(this), true);
+	private ResettableLazy<GfxDeviceType> _gfxDeviceType => new (() => _gfxDeviceTypeLoader.GetProperty(this), true);
 
 	public DisplayDevice(
 		IGfxWorkstationTypeLoader gfxWorkstationTypeLoader,
-		IGfxDeviceTypeLoader gfxDeviceTypeDefiner)
+		IGfxDeviceTypeLoader gfxDeviceTypeLoader)
 	{
 		_gfxWorkstationTypeLoader = gfxWorkstationTypeLoader;
-		_gfxDeviceTypeDefiner = gfxDeviceTypeDefiner;
+		_gfxDeviceTypeLoader = gfxDeviceTypeLoader;
 	}
 
 	/// <inheritdoc cref="IDisplayDevice.IsWorkStationDevice"/>

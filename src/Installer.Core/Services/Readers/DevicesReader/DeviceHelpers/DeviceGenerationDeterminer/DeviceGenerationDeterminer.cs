@@ -36,11 +36,11 @@ namespace Installer.Core.Services.Readers.DevicesReader.DeviceHelpers.DeviceGene
             try
             {
                 var displayAndOtherDevices = await _devicesCollector.GetIntelSupportedDevicesAsync(false);
-                var displayInfFiles = await _installerDriverCollector.InstallerInfFiles;
+                var installerInfFiles = await _installerDriverCollector.InstallerInfFiles;
 
                 foreach (var device in displayAndOtherDevices)
                 {
-                    foreach (var display in displayInfFiles.Where(f => f is DisplayInfFile))
+                    foreach (var display in installerInfFiles.Where(f => f is DisplayInfFile))
                     {
                         var matchingEntry = _compatibilityValidationManager.MatchingModelsEntryForDevice(device, display);
                         if (matchingEntry != null &&
@@ -64,12 +64,12 @@ namespace Installer.Core.Services.Readers.DevicesReader.DeviceHelpers.DeviceGene
         {
             try
             {
-                foreach (var token in deviceBundles)
+                foreach (var deviceBundle in deviceBundles)
                 {
-                    var device = token.Device;
+                    var device = deviceBundle.Device;
                     if (device != null)
                     {
-                        var display = token.BestMatchingInstallerInf as DisplayInfFile;
+                        var display = deviceBundle.BestMatchingInstallerInf as DisplayInfFile;
                         if (display != null)
                         {
                             var matchingEntry = _compatibilityValidationManager.MatchingModelsEntryForDevice(device, display);
