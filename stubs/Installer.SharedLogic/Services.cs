@@ -39,16 +39,12 @@ namespace Installer.SharedLogic.Services.Logging
     {
         string? AdditionalLogFilePath { get; }
 
-        string DefaultInstallerLogFileFullPath { get; }
-
         string DefaultInstallerLogFileDirectory { get; }
     }
 
     public class LoggerVariables(string logDirectory, string? additionalLogFilePath = null) : ILoggerVariables
     {
         public string? AdditionalLogFilePath { get; } = additionalLogFilePath;
-
-        public string DefaultInstallerLogFileFullPath => Path.Combine(DefaultInstallerLogFileDirectory, "Installer.log");
 
         public string DefaultInstallerLogFileDirectory { get; } = logDirectory;
     }

@@ -32,34 +32,29 @@ public static class RegistryKeysParser
             {
                 case RegistryValueKind.Binary:
                 {
-                    var value = values;
-                    return value.Select(b => Convert.ToByte(b, Globals.Constants.PrefixedNumberBase)).ToArray();
+                    return values.Select(b => Convert.ToByte(b, Globals.Constants.PrefixedNumberBase)).ToArray();
                 }
                 case RegistryValueKind.DWord:
                 {
-                    var value = values;
-                    if (value.Count == 1)
+                    if (values.Count == 1)
                     {
-                        return value.ElementAtOrDefault(0)!.StartsWith("0x", StringComparison.OrdinalIgnoreCase)
-                            ? Convert.ToInt32(value.ElementAt(0), Globals.Constants.PrefixedNumberBase)
-                            : int.Parse(value.ElementAtOrDefault(0)!, CultureInfo.InvariantCulture);
+                        return values.ElementAtOrDefault(0)!.StartsWith("0x", StringComparison.OrdinalIgnoreCase)
+                            ? Convert.ToInt32(values.ElementAt(0), Globals.Constants.PrefixedNumberBase)
+                            : int.Parse(values.ElementAtOrDefault(0)!, CultureInfo.InvariantCulture);
                     }
                     break;
                 }
                 case RegistryValueKind.ExpandString:
                 {
-                    var value = values;
-                    return string.Join(" ", value);
+                    return string.Join(" ", values);
                 }
                 case RegistryValueKind.MultiString:
                 {
-                    var value = values;
-                    return value.ToArray();
+                    return values.ToArray();
                 }
                 case RegistryValueKind.String:
                 {
-                    var value = values;
-                    return string.Join(" ", value);
+                    return string.Join(" ", values);
                 }
                 default:
                     return false;

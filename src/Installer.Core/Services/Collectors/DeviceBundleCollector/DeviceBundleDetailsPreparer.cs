@@ -130,7 +130,7 @@ namespace Installer.Core.Services.Collectors.DeviceBundleCollector
                 info.AppendLine(CultureInfo.InvariantCulture, $"  INF file path: \"{infFile?.InfFilePath ?? "NULL"}\"");
                 info.AppendLine(CultureInfo.InvariantCulture, $"  INF file date: \"{(infFile?.VersionSection?.DriverVer?.VersionDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture)) ?? "NULL"}\"");
                 info.AppendLine(CultureInfo.InvariantCulture, $"  INF file version: \"{infFile?.Version?.ToString() ?? "NULL"}\"");
-                info.AppendLine(CultureInfo.InvariantCulture, $"  INF Models Section: \"{matchingModelsSection?.SectionName?.ToString() ?? "NULL"}\"");
+                info.AppendLine(CultureInfo.InvariantCulture, $"  INF Models Section: \"{matchingModelsSection?.SectionName ?? "NULL"}\"");
                 info.AppendLine(CultureInfo.InvariantCulture, $"  INF Models Entry: \"{matchingModelsEntry?.ToString() ?? "NULL"}\"");
                 info.AppendLine("}");
             }

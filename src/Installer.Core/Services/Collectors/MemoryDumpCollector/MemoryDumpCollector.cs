@@ -61,7 +61,6 @@ public class MemoryDumpCollector : IMemoryDumpCollector
     private DirectoryInfo GetDumpTargetDirectory()
     {
         var additionalLogFilePath = _loggerVariables.AdditionalLogFilePath;
-        _ = _loggerVariables.DefaultInstallerLogFileFullPath;
         var installerLogfileDirectory = _loggerVariables.DefaultInstallerLogFileDirectory;
 
         if (additionalLogFilePath == null || !File.Exists(additionalLogFilePath))

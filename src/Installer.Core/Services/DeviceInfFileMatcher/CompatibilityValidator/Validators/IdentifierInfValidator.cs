@@ -35,17 +35,17 @@ public class IdentifierInfValidator : IIdentifierInfValidator
         IEnumerable<ModelsEntry> infSupportedIdentifiers)
     {
         var devicePciIdentifiersSorted = devicePciIdentifiers
-            .Select(d => d.ToString()).OrderByDescending(s => s.Length).ToList();
+            .OrderByDescending(s => s.Length).ToList();
 
         var infSwIdentifiersSorted = infSupportedIdentifiers
-            .OrderByDescending(i => i.HardwareId?.ToString().Length ?? 0).ToList();
+            .OrderByDescending(i => i.HardwareId?.Length ?? 0).ToList();
 
         foreach (var devicePciIdentifier in devicePciIdentifiersSorted)
         {
             foreach (var infSwIdentifier in infSwIdentifiersSorted)
             {
                 if (devicePciIdentifier != null && infSwIdentifier.HardwareId != null &&
-                    devicePciIdentifier.Equals(infSwIdentifier.HardwareId.ToString(), StringComparison.OrdinalIgnoreCase))
+                    devicePciIdentifier.Equals(infSwIdentifier.HardwareId, StringComparison.OrdinalIgnoreCase))
                 {
                     return infSwIdentifier;
                 }
@@ -60,10 +60,10 @@ public class IdentifierInfValidator : IIdentifierInfValidator
         IEnumerable<ModelsEntry> infSupportedIdentifiers)
     {
         return infSupportedIdentifiers
-            .OrderByDescending(i => i.HardwareId?.ToString().Length ?? 0)
+            .OrderByDescending(i => i.HardwareId?.Length ?? 0)
             .FirstOrDefault(sEnt => sEnt.HardwareId != null && 
-                                    devicePciIdentifiers.Any(did => did.ToString().Contains(
-                                        sEnt.HardwareId.ToString(), StringComparison.OrdinalIgnoreCase)));
+                                    devicePciIdentifiers.Any(did => did.Contains(
+                                        sEnt.HardwareId, StringComparison.OrdinalIgnoreCase)));
     }
 
     private static void ThrowExceptionIfDeviceIsNull(IDevice? device)

@@ -12,8 +12,7 @@ public class ManufacturerDefiner : IManufacturerDefiner
 	{
 		if (device != null)
 		{
-			var hardwareIds = device.HardwareIds.Select(i => i.ToString());
-			return this.IsIntelManufacturerId(hardwareIds) || this.IsIntelManufacturerName(device.Manufacturer);
+			return this.IsIntelManufacturerId(device.HardwareIds) || this.IsIntelManufacturerName(device.Manufacturer);
 		}
 
 		return false;
@@ -28,8 +27,6 @@ public class ManufacturerDefiner : IManufacturerDefiner
 	/// <inheritdoc/>
 	public bool IsIntelManufacturerId(IEnumerable<string> hardwareIds)
 	{
-		var result = hardwareIds.Any(id => id.Contains(Constants.IntelManufacturerId, StringComparison.OrdinalIgnoreCase));
-
-		return result;
+		return hardwareIds.Any(id => id.Contains(Constants.IntelManufacturerId, StringComparison.OrdinalIgnoreCase));
 	}
 }

@@ -17,7 +17,7 @@ namespace Installer.Core.Services.Readers.DevicesReader.DeviceLoader.Loaders.Dis
             try
             {
                 return displayDevice.HardwareIds
-                    .Select(i => ExtractDeviceId(i.ToString()))
+                    .Select(i => ExtractDeviceId(i))
                     .Where(i => !string.IsNullOrWhiteSpace(i))
                     .ToList()
                     .Any(i => IsDeviceIdWorkstation(i));
