@@ -62,7 +62,7 @@ public static class Constants
 
     public static HashSet<string> Gen12PlusInstallSectionNames => new HashSet<string>
     {
-        "TGL", "RYF", "RKL", "ADLS", "RPLS", "ADLP", "RPLP", "ADLN", "MTL", "ARL", "LNL", "PTL", "DG1", "BMG", DG2InstallSectionNamePrefix, "WCL", "NVL", "CLS", "WCL", "NVL", "CLS", "ACMP"
+        "TGL", "RYF", "RKL", "ADLS", "RPLS", "ADLP", "RPLP", "ADLN", "MTL", "ARL", "LNL", "PTL", "DG1", "BMG", DG2InstallSectionNamePrefix, "WCL", "NVL", "CLS", "ACMP"
     };
 
     public static string IgccClassicInfComponentSubId = "_VEN8086_IGCC";

@@ -127,7 +127,7 @@ public class OperatingSystemInfValidator : IOperatingSystemInfValidator
 
             if (!string.IsNullOrEmpty(targetOsVersion.ProductType))
             {
-                uint productType = Convert.ToUInt32(targetOsVersion.ProductType, 16);
+                uint productType = Convert.ToUInt32(targetOsVersion.ProductType, Globals.Constants.PrefixedNumberBase);
                 if (productType != 0 && productType != OsProductType)
                 {
                     return false;

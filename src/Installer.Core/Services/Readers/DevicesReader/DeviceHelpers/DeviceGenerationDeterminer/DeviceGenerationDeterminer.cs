@@ -74,7 +74,7 @@ namespace Installer.Core.Services.Readers.DevicesReader.DeviceHelpers.DeviceGene
                         {
                             var matchingEntry = _compatibilityValidationManager.MatchingModelsEntryForDevice(device, display);
                             if (matchingEntry != null &&
-                                matchingEntry.InstallSectionName.Contains("DG2", StringComparison.OrdinalIgnoreCase))
+                                matchingEntry.InstallSectionName.Contains(Constants.DG2InstallSectionNamePrefix, StringComparison.OrdinalIgnoreCase))
                             {
                                 return true;
                             }

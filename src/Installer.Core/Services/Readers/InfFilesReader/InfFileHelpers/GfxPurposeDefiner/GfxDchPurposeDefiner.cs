@@ -65,27 +65,27 @@ public class GfxDchPurposeDefiner : IGfxDchPurposeDefiner
 	{
 		var infFileName = Path.GetFileName(infFile.InfFilePath);
 
-		if (infFileName.Equals("iigd_dch.inf", StringComparison.OrdinalIgnoreCase))
+		if (infFileName.Equals(Constants.GraphicsUnifiedDriverFileName, StringComparison.OrdinalIgnoreCase))
 		{
 			return GfxDchInfFilePurpose.Unified;
 		}
 
-		if (infFileName.Equals("iigd_dch_i.inf", StringComparison.OrdinalIgnoreCase))
+		if (infFileName.Equals(Constants.GraphicsIntegratedDriverFileName, StringComparison.OrdinalIgnoreCase))
 		{
 			return GfxDchInfFilePurpose.Integrated;
 		}
 
-		if (infFileName.Equals("iigd_dch_d.inf", StringComparison.OrdinalIgnoreCase))
+		if (infFileName.Equals(Constants.GraphicsDiscreteDriverFileName, StringComparison.OrdinalIgnoreCase))
 		{
 			return GfxDchInfFilePurpose.Discrete;
 		}
 
-		if (infFileName.Equals("iigd_oc.inf", StringComparison.OrdinalIgnoreCase))
+		if (infFileName.Equals(Constants.GraphicsOneCoreDriverFileName, StringComparison.OrdinalIgnoreCase))
 		{
 			return GfxDchInfFilePurpose.OneCore;
 		}
 
-		if (infFileName.Equals("igdlh64.inf", StringComparison.OrdinalIgnoreCase))
+		if (infFileName.Equals(Constants.GraphicsLegacyDriverFileName, StringComparison.OrdinalIgnoreCase))
 		{
 			return GfxDchInfFilePurpose.Legacy;
 		}
