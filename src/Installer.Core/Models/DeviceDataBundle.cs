@@ -16,7 +16,7 @@ public class DeviceDataBundle
     public DeviceDataBundle(
         ICollection<IInfFile> matchingDriverStoreInfFile,
         ICollection<IInfFile> extensionInfsInUse,
-        Services.Readers.InfFilesReader.InfFileModels.IInfFile driverInUseInf,
+        IInfFile driverInUseInf,
         IDevice device,
         ICollection<IInfFile> installerMatchingInfs,
         ICollection<IInfFile> extensionMatchingInfs)

@@ -124,7 +124,7 @@ public class InfFileFactory : IInfFileFactory
 
     #endregion
 
-    #region Methods - //
+    #region Private methods
 
     private static bool IsInfFile(string infFilePath)
     {
