@@ -69,7 +69,7 @@ public class AppsTests
     {
         string log = StandardErrorCapture.Of(() => Assert.Empty(new InstalledAppsCollector().FindAppByDisplayName("Intel(R) Graphics Software")));
 
-        Assert.Contains("Something went wrong while finding application by display name", log);
+        Assert.Contains("Something went wrong while getting all installed apps.", log);
     }
 
     [Fact]

@@ -16,7 +16,7 @@ namespace Installer.Core.Services.Collectors.AppsCollector.InstalledAppsCollecto
                 var apps32Bit = EnumerateInstalledApps(Constants.UninstallAppRegKey);
                 var apps64Bit = EnumerateInstalledApps(Constants.Win64UninstallAppRegKey);
 
-                return apps32Bit.Concat(apps64Bit);
+                return apps32Bit.Concat(apps64Bit).ToList();
             }
             catch (Exception ex)
             {
