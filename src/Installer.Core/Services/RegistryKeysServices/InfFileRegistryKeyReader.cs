@@ -31,7 +31,7 @@ public class InfFileRegistryKeyReader(ICompatibilityValidationManager compatibil
             AddMainDdInstallSectionRegistryEntries(GetMainDdInstallSection(driverDataBundle, matchingInstallSectionName));
             AddHardwareDdInstallSectionRegistryEntries(GetHardwareDdInstallSection(driverDataBundle, matchingInstallSectionName));
 
-            return _readRegistryKeyBundles;
+            return _readRegistryKeyBundles.ToList();
         }
         catch (Exception e)
         {
