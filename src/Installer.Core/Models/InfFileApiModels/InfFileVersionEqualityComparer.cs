@@ -83,6 +83,6 @@ public class InfFileVersionEqualityComparer : IComparer<IInfFile>, IEqualityComp
     /// <inheritdoc />
     public int GetHashCode([DisallowNull] IInfFile obj)
     {
-        return (obj.VersionSection?.DriverVer?.VersionDate.GetHashCode() ?? 0) + (obj.Version?.GetHashCode() ?? 0);
+        return obj.Version?.GetHashCode() ?? 0;
     }
 }

@@ -42,5 +42,5 @@ public class SectionBase
 
     /// <inheritdoc />
     public override int GetHashCode()
-        => Tuple.Create(SectionName, Directives).GetHashCode();
+        => Tuple.Create(SectionName, Directives?.Count).GetHashCode();
 }
