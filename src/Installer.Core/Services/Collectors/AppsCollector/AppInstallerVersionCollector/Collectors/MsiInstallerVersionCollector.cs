@@ -19,7 +19,7 @@ public class MsiInstallerVersionCollector : IVersionCollector
 
     public bool DoesCollectorSupportFile(string filePath)
     {
-        return Path.GetExtension(filePath) == Constants.MsiExtension;
+        return string.Equals(Path.GetExtension(filePath), Constants.MsiExtension, StringComparison.OrdinalIgnoreCase);
     }
 
     public Version? Collect(string filePath)
