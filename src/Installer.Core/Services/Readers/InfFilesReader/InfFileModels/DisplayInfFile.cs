@@ -15,7 +15,7 @@ public class DisplayInfFile : InfFileBase, IInfFile, IComparable<DisplayInfFile>
     public int CompareTo(DisplayInfFile other)
     {
         if (other == null)
-            return -1;
+            return 1;
         return DchInfFilePurpose.CompareTo(other.DchInfFilePurpose);
     }
 
