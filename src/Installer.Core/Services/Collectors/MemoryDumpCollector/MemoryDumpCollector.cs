@@ -29,7 +29,7 @@ public class MemoryDumpCollector : IMemoryDumpCollector
     {
         try
         {
-            var currentProcess = Process.GetCurrentProcess();
+            using var currentProcess = Process.GetCurrentProcess();
             var dumpFileTargetDirectory = GetDumpTargetDirectory();
             _securedDirectoryCreator.CreateDirectory(dumpFileTargetDirectory.FullName, false);
             var fullDumpFileName = GetDumpTargetFullName(currentProcess.ProcessName, dumpFileTargetDirectory);

@@ -25,7 +25,8 @@ public class OperatingSystemInfValidator : IOperatingSystemInfValidator
                 {
                     using (var query = new ManagementObjectSearcher("SELECT * FROM Win32_OperatingSystem"))
                     {
-                        var mo = query.Get().OfType<ManagementObject>().Single();
+                        using var results = query.Get();
+                        using var mo = results.OfType<ManagementObject>().Single();
                         var productTypeObject = mo.GetPropertyValue("ProductType");
                         if (productTypeObject != null)
                         {
